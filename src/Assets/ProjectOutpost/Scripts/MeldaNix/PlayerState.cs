@@ -74,6 +74,7 @@ public class PlayerState : MonoBehaviour
         istakingdamage = true;
         isHotHub = true;
         hotSounds.SetActive(true);
+        GetComponent<damageAudio>().playAudio();
     }
 
     public void leaveHeat()
@@ -89,6 +90,7 @@ public class PlayerState : MonoBehaviour
         istakingdamage = true;
         isHotHub = false;
         coldSounds.SetActive(true);
+        GetComponent<damageAudio>().playAudio();
     }
 
     public void leaveCold()
@@ -100,6 +102,7 @@ public class PlayerState : MonoBehaviour
     public void pit()
     {
         health -= 20;
+        GetComponent<damageAudio>().playAudio();
     }
     void death()
     {

@@ -103,6 +103,9 @@ public class boxTrigger : MonoBehaviour
         if (other.tag == "Hot")
         {
             sun.intensity = 1f;
+            GetComponent<PlayerState>().leaveHeat();
+            isHot = false;
+            damage = false;
         }
         if (other.tag == "Text1")
         {
