@@ -207,7 +207,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.GetValueOrDefault(name) != 0;
-        public float GetFloat(string name) => parameters.GetValueOrDefault(name);
     }
 
     // Plays no sound: isPlaying tells that Play was called.
