@@ -78,10 +78,10 @@ public class JobTests
         Play(10, KeyCode.UpArrow, KeyCode.LeftArrow);
         At(0.8f, 0.8f, player);
         Assert.Equal(Quaternion.AngleAxis(-45, Vector3.up), player.transform.rotation);
-        Play(1, KeyCode.Space, KeyCode.S);
-        At(0.8f, -7.36f, player);
+        Play(2, KeyCode.Space, KeyCode.S);
+        At(0.8f, -7.52f, player);
         Play(10, KeyCode.LeftShift, KeyCode.A);
-        At(-2.4f, -7.36f, player);
+        At(-2.4f, -7.52f, player);
         Play(1);
         Assert.False(player.GetComponent<Animator>().GetBool("IsMoving"));
     }
@@ -90,13 +90,17 @@ public class JobTests
     public void DashWaitsForItsCooldown()
     {
         var player = Load();
+        // Pressed in a frame with no physics step, the dash comes with the next step.
+        Host.Hold(KeyCode.Space, KeyCode.D);
+        Host.Frame(0);
         Play(1, KeyCode.Space, KeyCode.D);
+        At(8.16f, 0, player);
         Play(1);
-        Play(1, KeyCode.Space, KeyCode.D);
-        At(8.32f, 0, player);
+        Play(2, KeyCode.Space, KeyCode.D);
+        At(8.48f, 0, player);
         Play(35);
-        Play(1, KeyCode.Space, KeyCode.D);
-        At(16.48f, 0, player);
+        Play(2, KeyCode.Space, KeyCode.D);
+        At(16.8f, 0, player);
     }
 
     [Fact]
@@ -162,6 +166,7 @@ public class JobTests
         Play(160);
         Assert.Equal((0.5f, Color.blue), (sun.intensity, sun.color));
         Assert.Equal(20, Alpha(state.coldImage));
+        Assert.Equal((0.4f, 0.6f, 1f), (state.coldImage.color.r, state.coldImage.color.g, state.coldImage.color.b));
         Assert.True(player.GetComponent<AudioSource>().isPlaying);
         Play(55, KeyCode.A);
         Play(400);
@@ -201,7 +206,7 @@ public class JobTests
         Play(1600);
         Assert.True(state.endText.activeSelf);
         Assert.Equal(180, Alpha(state.hotImage));
-        Assert.Equal(255, Alpha(state.darkImage));
+        Assert.Equal(Color.black, state.darkImage.color);
         Assert.Equal(0, Time.timeScale);
     }
 
@@ -227,7 +232,7 @@ public class JobTests
         Play(165, KeyCode.D);
         Play(22, KeyCode.S);
         Assert.True(state.winText.activeSelf);
-        Assert.Equal(255, Alpha(state.darkImage));
+        Assert.Equal(Color.black, state.darkImage.color);
         Play(200);
         Assert.True(music.mute);
     }

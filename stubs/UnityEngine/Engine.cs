@@ -123,7 +123,8 @@ namespace UnityEngine
         // Holds these keys, and no others, until the next call.
         public static void Hold(params KeyCode[] keys) => Input.held = new(keys);
 
-        public static void Frame()
+        // Runs one frame; Unity runs no physics step or several when a frame is longer or shorter than one step.
+        public static void Frame(int physicsSteps = 1)
         {
             SceneManagement.SceneManager.LoadRequested();
             Time.time += Time.deltaTime;
@@ -133,11 +134,14 @@ namespace UnityEngine
                 script.started = true;
                 script.Send("Start");
             }
-            foreach (var script in scripts)
+            for (int step = 0; step < physicsSteps; step++)
             {
-                script.Send("FixedUpdate");
+                foreach (var script in scripts)
+                {
+                    script.Send("FixedUpdate");
+                }
+                Physics.Triggers();
             }
-            Physics.Triggers();
             foreach (var script in scripts)
             {
                 script.Send("Update");

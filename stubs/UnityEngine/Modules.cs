@@ -48,6 +48,7 @@ namespace UnityEngine
             this.a = a;
         }
 
+        public static Color black => new Color(0, 0, 0, 1);
         public static Color blue => new Color(0, 0, 1, 1);
         public static Color white => new Color(1, 1, 1, 1);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";

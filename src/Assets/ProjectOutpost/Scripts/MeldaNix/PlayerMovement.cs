@@ -12,6 +12,7 @@ public class PlayerMovement : MonoBehaviour
     bool isDashCoolDown;
     public Animator animationController;
     public bool isDash;
+    bool isDashPressed;
     
     // Use this for initialization
     void Start()
@@ -21,6 +22,15 @@ public class PlayerMovement : MonoBehaviour
         dashCoolDownTemp = dashCooldown;
         isDashCoolDown = false;
         }
+
+    // Key presses are polled per frame, so the dash is kept for the next physics step
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            isDashPressed = true;
+        }
+    }
 
     void FixedUpdate()
     {
@@ -33,8 +43,9 @@ public class PlayerMovement : MonoBehaviour
             dashCoolDownTemp = dashCooldown;
             isDashCoolDown = false;
         }
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (isDashPressed)
         {
+            isDashPressed = false;
             if (!isDashCoolDown)
             {
                 isDash = true;

@@ -108,7 +108,7 @@ public class PlayerState : MonoBehaviour
     {
         print("you have died");
         Color clr = new Color32(0, 0, 0, 255);
-        darkImage.color = new Color(hotImage.color.r, hotImage.color.g, hotImage.color.b, clr.a);
+        darkImage.color = new Color(darkImage.color.r, darkImage.color.g, darkImage.color.b, clr.a);
         endText.SetActive(true);
         Time.timeScale = 0;
     }
@@ -123,13 +123,13 @@ public class PlayerState : MonoBehaviour
         }
         else
         {
-            coldImage.color = new Color(hotImage.color.r, hotImage.color.g, hotImage.color.b, clr.a);
+            coldImage.color = new Color(coldImage.color.r, coldImage.color.g, coldImage.color.b, clr.a);
         }
     }
     public void win()
     {
         Color clr = new Color32(0, 0, 0, 255);
-        darkImage.color = new Color(hotImage.color.r, hotImage.color.g, hotImage.color.b, clr.a);
+        darkImage.color = new Color(darkImage.color.r, darkImage.color.g, darkImage.color.b, clr.a);
         winText.SetActive(true);
     }
 }
