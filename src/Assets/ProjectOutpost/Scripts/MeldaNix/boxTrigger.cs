@@ -4,8 +4,8 @@ using UnityEngine.UI;
 public class boxTrigger : MonoBehaviour
 {
     float locationTime = 5;
-    public const float timeDamge = 3;
-    float timeDamgeTemp;
+    public const float timeDamage = 3;
+    float timeDamageTemp;
     bool isHot;
     bool isCold;
     bool damage;
@@ -18,7 +18,7 @@ public class boxTrigger : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        timeDamgeTemp = 3;
+        timeDamageTemp = timeDamage;
         location = this.gameObject.transform.position;
 
     }
@@ -131,25 +131,25 @@ public class boxTrigger : MonoBehaviour
         }
         if (isHot)
         {
-            timeDamgeTemp -= Time.deltaTime;
+            timeDamageTemp -= Time.deltaTime;
             if (damage)
             {
-                if (timeDamgeTemp <= 0)
+                if (timeDamageTemp <= 0)
                 {
                     GetComponent<PlayerState>().invokeHeat();
-                    timeDamgeTemp = timeDamge;
+                    timeDamageTemp = timeDamage;
                 }
             }
         }
         else if (isCold)
         {
-            timeDamgeTemp -= Time.deltaTime;
+            timeDamageTemp -= Time.deltaTime;
             if (damage)
             {
-                if (timeDamgeTemp <= 0 && !inVent)
+                if (timeDamageTemp <= 0 && !inVent)
                 {
                     GetComponent<PlayerState>().invokeCold();
-                    timeDamgeTemp = timeDamge;
+                    timeDamageTemp = timeDamage;
                 }
             }
         }
