@@ -6,7 +6,7 @@ public class PlayerMovement : MonoBehaviour
     Rigidbody2D rbody;
     Animator anim;
     public bool inControl;
-    float movementSpeeTemp;
+    float movementSpeedTemp;
     float dashCooldown = 0.7f;
     float dashCoolDownTemp = .7f;
     bool isDashCoolDown;
@@ -18,7 +18,7 @@ public class PlayerMovement : MonoBehaviour
     void Start()
         {
         animationController = this.GetComponent<Animator>();
-        movementSpeeTemp = movementSpeed;
+        movementSpeedTemp = movementSpeed;
         dashCoolDownTemp = dashCooldown;
         isDashCoolDown = false;
         }
@@ -52,13 +52,13 @@ public class PlayerMovement : MonoBehaviour
                 if (((Input.GetAxis("Horizontal") != 0) && (Input.GetAxis("Vertical") == 0))
                         || ((Input.GetAxis("Horizontal") == 0) && (Input.GetAxis("Vertical") != 0)))
                 {
-                    transform.Translate(movementSpeeTemp * 50 * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
-                        movementSpeeTemp * 50 * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
+                    transform.Translate(movementSpeedTemp * 50 * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
+                        movementSpeedTemp * 50 * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
                 }
                 else if ((Input.GetAxis("Horizontal") != 0) && (Input.GetAxis("Vertical") != 0))
                 {
-                    transform.Translate((movementSpeeTemp / 2) * 50 * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
-                            (movementSpeeTemp / 2) * 50 * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
+                    transform.Translate((movementSpeedTemp / 2) * 50 * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
+                            (movementSpeedTemp / 2) * 50 * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
                 }
                 isDashCoolDown = true;
                 isDash = false;
@@ -66,13 +66,13 @@ public class PlayerMovement : MonoBehaviour
         }
         else if (Input.GetKey(KeyCode.LeftShift))
         {
-            movementSpeeTemp = movementSpeed * 2;
+            movementSpeedTemp = movementSpeed * 2;
             animationController.SetBool("IsMoving", true);
             animationController.SetFloat("Speed", 1);
         }
         else if ((Input.GetAxis("Horizontal") != 0) || (Input.GetAxis("Vertical") != 0))
         {
-            movementSpeeTemp = movementSpeed;
+            movementSpeedTemp = movementSpeed;
             animationController.SetFloat("Speed", 0);
             animationController.SetBool("IsMoving", true);
 
@@ -122,13 +122,13 @@ public class PlayerMovement : MonoBehaviour
         if ((Input.GetAxis("Horizontal") != 0) && (Input.GetAxis("Vertical") == 0)
             || (Input.GetAxis("Horizontal") == 0) && (Input.GetAxis("Vertical") != 0))
         {
-            transform.Translate(movementSpeeTemp * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
-                movementSpeeTemp * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
+            transform.Translate(movementSpeedTemp * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
+                movementSpeedTemp * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
         }
         else if ((Input.GetAxis("Horizontal") != 0) && (Input.GetAxis("Vertical") != 0))
         {
-            transform.Translate((movementSpeeTemp / 2) * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
-                    (movementSpeeTemp / 2) * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
+            transform.Translate((movementSpeedTemp / 2) * Input.GetAxis("Horizontal") * Time.deltaTime, 0,
+                    (movementSpeedTemp / 2) * Input.GetAxis("Vertical") * Time.deltaTime, Space.World);
         }
     }
 }
