@@ -14,7 +14,7 @@ public class PlayerState : MonoBehaviour
     public int healAmount = 10;
     int health;
     bool istakingdamage;
-    bool isHotHub;
+    bool isHotHud;
     public GameObject bgMusic;
     public GameObject menuMusic;
     public GameObject hotSounds;
@@ -33,7 +33,7 @@ public class PlayerState : MonoBehaviour
         coldImage.color = new Color(coldImage.color.r, coldImage.color.g, coldImage.color.b, clr.a);
         darkImage.color = new Color(darkImage.color.r, darkImage.color.g, darkImage.color.b, clr.a);
         endText.SetActive(false);
-        isHotHub = true;
+        isHotHud = true;
     }
 
     // Update is called once per frame
@@ -45,7 +45,7 @@ public class PlayerState : MonoBehaviour
         }
         else
         {
-            updateHub();
+            updateHud();
         }
         timeHealTemp -= Time.deltaTime;
         if (timeHealTemp < 0)
@@ -72,7 +72,7 @@ public class PlayerState : MonoBehaviour
         print("invokeHeat");
         health -= 10;
         istakingdamage = true;
-        isHotHub = true;
+        isHotHud = true;
         hotSounds.SetActive(true);
         GetComponent<damageAudio>().playAudio();
     }
@@ -88,7 +88,7 @@ public class PlayerState : MonoBehaviour
         print("invokeCold");
         health -= 10;
         istakingdamage = true;
-        isHotHub = false;
+        isHotHud = false;
         coldSounds.SetActive(true);
         GetComponent<damageAudio>().playAudio();
     }
@@ -113,11 +113,11 @@ public class PlayerState : MonoBehaviour
         Time.timeScale = 0;
     }
 
-    void updateHub()
+    void updateHud()
     {
         Color clr = new Color32(0, 0, 0, (byte)(200 - (health * 2)));
 
-        if (isHotHub)
+        if (isHotHud)
         {
             hotImage.color = new Color(hotImage.color.r, hotImage.color.g, hotImage.color.b, clr.a);
         }
